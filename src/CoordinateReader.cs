@@ -76,9 +76,9 @@ namespace QuasaVia
             // Only 2, 3, 4 or 6 fields form a valid row.
             if ((dataCount < 2) || (dataCount == 5) || (dataCount > 6))
             {
-                // The index is zero-based, so it is one less than the row's line number in the
-                // file.
-                this.ErrString = index + " nolu satırda eksik ya da fazla veri!\n" + row;
+                // The index is zero-based, so the message gives index + 1, the row's line number
+                // in the file.
+                this.ErrString = (index + 1) + " nolu satırda eksik ya da fazla veri!\n" + row;
                 return false;
             }
 
@@ -204,7 +204,7 @@ namespace QuasaVia
             catch
             {
                 // Any conversion or range failure inside the switch ends up here.
-                ErrString = index + " nolu satırda hata!\n" + row;
+                ErrString = (index + 1) + " nolu satırda hata!\n" + row;
                 return false;
             }
 
