@@ -24,7 +24,10 @@ namespace QuasaVia
         public void ImportXYZ()
         {
             // ShowModalDialog blocks until the form closes.
-            Autodesk.AutoCAD.ApplicationServices.Application.ShowModalDialog(new ImportForm());
+            using (ImportForm form = new ImportForm())
+            {
+                Autodesk.AutoCAD.ApplicationServices.Application.ShowModalDialog(form);
+            }
         }
     }
 }
